@@ -29,6 +29,7 @@ namespace UpdaterService
             catch (Exception e)
             {
                 Log.Error(e, e.Message);
+                throw;
             }
         }
 
